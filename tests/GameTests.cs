@@ -147,11 +147,11 @@ public class GameTests
 		Program.Click(names[0]);
 		Assert.Empty(game.jobItemsSelected.jobItemList);
 		Assert.Equal(0f, stats.barT.rect.width);
-		for(int i = 0; i < 4; i ++)
+		foreach(int i in new[] { 1, 0, 1, 2, 3, 4 })
 			Program.Click(names[i]);
-		Assert.Equal(names.Take(3), Names(game.jobItemsSelected));
+		Assert.Equal(new[] { names[0], names[2], names[3] }, Names(game.jobItemsSelected));
 		Assert.Equal(3, stats.selectedItemsScrollList.transform.childCount);
-		Assert.Equal(names.Skip(3).OrderBy(name => name), Names(game.jobItemsDisplayed).OrderBy(name => name));
+		Assert.Equal(names.Where((name, i) => i == 1 || i > 3).OrderBy(name => name), Names(game.jobItemsDisplayed).OrderBy(name => name));
 		List<JobItem> chosen = game.jobItemsSelected.jobItemList;
 		Assert.Equal(chosen.Average(item => item.t) * 40, stats.barT.rect.width, 3);
 		Assert.Equal(chosen.Average(item => item.b) * 40, stats.barB.rect.width, 3);
