@@ -48,11 +48,15 @@ public class GameTests
 		return item;
 	}
 
+	Job Target()
+	{
+		return game.jobs.jobList.Single(job => job.name == PersistentElements.Instance.lastJob);
+	}
+
 	// the name of the job in the gender of the target job's child
 	string Named(Job job)
 	{
-		Job target = game.jobs.jobList.Single(j => j.name == PersistentElements.Instance.lastJob);
-		return target.femaleCharacter ? job.displayNameFemale : job.displayNameMale;
+		return Target().femaleCharacter ? job.displayNameFemale : job.displayNameMale;
 	}
 
 	string[] SelectThree()
@@ -78,7 +82,7 @@ public class GameTests
 			Assert.Same(admin.GetBoostItem(i).icon, placeholders[i].boostItemImage.sprite);
 		}
 		Assert.Equal(6 - placeholders.Length, game.boostItems.Count);
-		Assert.Contains(game.jobs.jobList, job => game.familyPanel.GetComponentInChildren<Text>().text.Contains(">" + Named(job) + "<") && job.name == PersistentElements.Instance.lastJob);
+		Assert.Contains(">" + Named(Target()) + "<", game.familyPanel.GetComponentInChildren<Text>().text);
 		Assert.True(game.startPanel.gameObject.activeSelf);
 	}
 
@@ -185,7 +189,7 @@ public class GameTests
 		Assert.True(game.resultsPanel.gameObject.activeSelf);
 		string result = TextOf(game.resultsPanel, 1);
 		Assert.Contains(game.jobs.jobList, job => Named(job) == result);
-		bool win = Named(game.jobs.jobList.Single(job => job.name == PersistentElements.Instance.lastJob)) == result;
+		bool win = Named(Target()) == result;
 		Assert.Equal(win ? "1" : "0", TextOf(game.resultsPanel, 3));
 		Assert.Equal(win ? "0" : "1", TextOf(game.resultsPanel, 5));
 	}
