@@ -12,8 +12,8 @@ public static class ArbeitsamtScene
 		persistent.AddComponent<PersistentElements>();
 		Child("Hintergrundmusik", persistent).AddComponent<AudioSource>();
 
-		// the boost item pool is created first, so that it has built its wall indices before GameControl starts
 		GameObject control = new GameObject("GameControl");
+		GameControl gameControl = control.AddComponent<GameControl>();
 		BoostItemList boostItems = control.AddComponent<BoostItemList>();
 		boostItems.boostItemList = new List<BoostItem>
 		{
@@ -24,7 +24,6 @@ public static class ArbeitsamtScene
 			Boost("Kaktus", false, 0, 2, 1, "Gaertner"),
 			Boost("Kochbuch", false, 1, 2, 2, "Koch")
 		};
-		GameControl gameControl = control.AddComponent<GameControl>();
 		gameControl.boostItems = boostItems;
 		gameControl.jobs = control.AddComponent<JobList>();
 		gameControl.jobs.jobList = new List<Job>

@@ -82,6 +82,12 @@ public class GameTests
 			Assert.Same(admin.GetBoostItem(i).icon, placeholders[i].boostItemImage.sprite);
 		}
 		Assert.Equal(6 - placeholders.Length, game.boostItems.Count);
+		// a pool with no item for the wall placeholders fills the others
+		admin.ReturnBoostItemsToPool();
+		BoostItemList tableOnly = new BoostItemList(1);
+		tableOnly.Add(Boost(false, "Koch"));
+		admin.SetupBoostItemsFromPool(tableOnly);
+		Assert.Equal(1, admin.BoostItemCount());
 		Assert.Contains(">" + Named(Target()) + "<", game.familyPanel.GetComponentInChildren<Text>().text);
 		Assert.True(game.startPanel.gameObject.activeSelf);
 	}
@@ -160,6 +166,18 @@ public class GameTests
 		Assert.Equal(chosen.Average(item => item.t) * 40, stats.barT.rect.width, 3);
 		Assert.Equal(chosen.Average(item => item.b) * 40, stats.barB.rect.width, 3);
 		Assert.Equal(chosen.Average(item => item.k) * 40, stats.barK.rect.width, 3);
+		// the displayed list's mean counts the items it held from the start
+		game.displayedItemsScrollList.SetStatsPanel(stats);
+		Assert.Equal(game.jobItemsDisplayed.jobItemList.Average(item => item.t) * 40, stats.barT.rect.width, 3);
+		// a target list that has never been active shows the item it gets
+		GameObject hidden = new GameObject("Versteckt");
+		hidden.SetActive(false);
+		JobItemScrollList target = hidden.AddComponent<JobItemScrollList>();
+		target.jobItemList = hidden.AddComponent<JobItemList>();
+		target.buttonObjectPool = game.displayedItemsScrollList.buttonObjectPool;
+		game.displayedItemsScrollList.otherItemScrollList = target;
+		Program.Click(names[1]);
+		Assert.Equal(1, target.transform.childCount);
 	}
 
 	[Fact]

@@ -60,6 +60,9 @@ public class Administrator : MonoBehaviour {
 					boostIdx = Random.Range(0, boostItemPool.CountNotOnWall());
 					boostIdx = boostItemPool.GetIdxOfNotOnWallBoostItem(boostIdx);
 				}
+				// no item left in the pool for this placeholder
+				if(boostIdx < 0)
+					continue;
 				boostItemPlaceholders[i].boostItemImage.sprite = boostItemPool[boostIdx].icon;
 				boostItems.Add(boostItemPool[boostIdx]);
 				boostItemPool.RemoveAt(boostIdx);

@@ -21,7 +21,7 @@ public class BoostItemList : MonoBehaviour {
 		notOnWallIndices = new List<int>();
 	}
 
-	public void Start()
+	public void Awake()
 	{
 		// set up index arrays for items on wall and not on wall
 		for(int i = 0; i < boostItemList.Count; i ++)

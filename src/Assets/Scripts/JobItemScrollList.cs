@@ -19,11 +19,21 @@ public class JobItemScrollList : MonoBehaviour
 	public		float						hideTime = -1.0f; // -1 := deactivated
 	public		int							maxNumItems = -1; // -1: no limit 
 	
+	void Awake()
+	{
+		thisTranform = gameObject.GetComponent<Transform>();
+
+		// running means of the items the list already holds
+		for(int i = 0; i < jobItemList.Count; i++)
+		{
+			tMean += 1.0f / jobItemList.Count * jobItemList[i].t;
+			bMean += 1.0f / jobItemList.Count * jobItemList[i].b;
+			kMean += 1.0f / jobItemList.Count * jobItemList[i].k;
+		}
+	}
+
 	void Start()
 	{
-
-		thisTranform = gameObject.GetComponent<Transform>();
-		
 		RefreshDisplay();
 	}
 
