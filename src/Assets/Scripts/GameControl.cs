@@ -200,7 +200,7 @@ public class GameControl : MonoBehaviour
 		int     	i, j;
 		int     	resultJob = -1;
 		float		minVal = float.PositiveInfinity;
-		float		tMean, tOld;
+		float		sign, dist;
 		float		tTarget	= 0f;
 		float		bTarget	= 0f;
 		float		kTarget	= 0f;
@@ -231,41 +231,41 @@ public class GameControl : MonoBehaviour
 				tmpBoostItem = admin.GetBoostItem(j);
 				if(IsJobBoosted(tmpJob, tmpBoostItem))
 				{
-					tOld = tSelectedBoosted - tmpJob.t;
-					tMean = tOld < 0.0f ? -1f : 1f;
-					tOld = Mathf.Abs(tOld);
-					if(tOld > tmpBoostItem.boostT)
+					dist = tSelectedBoosted - tmpJob.t;
+					sign = dist < 0.0f ? -1f : 1f;
+					dist = Mathf.Abs(dist);
+					if(dist > tmpBoostItem.boostT)
 					{
-						tOld = tmpBoostItem.boostT;
+						dist = tmpBoostItem.boostT;
 					}
-					tSelectedBoosted -= tMean * tOld;
+					tSelectedBoosted -= sign * dist;
 
-					tOld = bSelectedBoosted - tmpJob.b;
-					tMean = tOld < 0.0f ? -1f : 1f;
-					tOld = Mathf.Abs(tOld);
-					if(tOld > tmpBoostItem.boostB)
+					dist = bSelectedBoosted - tmpJob.b;
+					sign = dist < 0.0f ? -1f : 1f;
+					dist = Mathf.Abs(dist);
+					if(dist > tmpBoostItem.boostB)
 					{
-						tOld = tmpBoostItem.boostB;
+						dist = tmpBoostItem.boostB;
 					}
-					bSelectedBoosted -= tMean * tOld;
+					bSelectedBoosted -= sign * dist;
 
-					tOld = kSelectedBoosted - tmpJob.k;
-					tMean = tOld < 0.0f ? -1f : 1f;
-					tOld = Mathf.Abs(tOld);
-					if(tOld > tmpBoostItem.boostK)
+					dist = kSelectedBoosted - tmpJob.k;
+					sign = dist < 0.0f ? -1f : 1f;
+					dist = Mathf.Abs(dist);
+					if(dist > tmpBoostItem.boostK)
 					{
-						tOld = tmpBoostItem.boostK;
+						dist = tmpBoostItem.boostK;
 					}
-					kSelectedBoosted -= tMean * tOld;
+					kSelectedBoosted -= sign * dist;
 
 				}//boost job
 			}//boostItems
 			
-			tOld = DistL2(tSelectedBoosted, bSelectedBoosted, kSelectedBoosted, tmpJob.t, tmpJob.b, tmpJob.k);
+			dist = DistL2(tSelectedBoosted, bSelectedBoosted, kSelectedBoosted, tmpJob.t, tmpJob.b, tmpJob.k);
 			
-			if(tOld < minVal)
+			if(dist < minVal)
 			{
-				minVal = tOld;
+				minVal = dist;
 				resultJob = i;
 			}
 		}
